@@ -13,6 +13,7 @@ var builder = WebApplication.CreateBuilder(args);
 var config = builder.Configuration;
 var uploads = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "galrevan-uploads")).FullName;
 builder.Services.AddControllersWithViews();
+builder.Services.AddAuthentication("Cookies").AddCookie();
 builder.Services.AddSingleton<IPluginCatalog, EmptyPluginCatalog>()
     .AddSingleton<IPortalSettingService>(new PortalSettingService(new WebPortalSetting()))
     .AddSingleton(config.GetSection("Tenant").Get<TenantSettings>())
@@ -21,14 +22,9 @@ builder.Services.AddSingleton<IPluginCatalog, EmptyPluginCatalog>()
     .AddSingleton<IFileService>(new LocalFileService(uploads));
 
 var app = builder.Build();
-app.Use((context, next) =>
-{
-    if (context.Request.Cookies.TryGetValue("UserId", out var userId))
-    {
-        context.User = new ClaimsPrincipal(new ClaimsIdentity([new Claim(ClaimTypes.NameIdentifier, userId)], "Cookie"));
-    }
-    return next();
-});
+app.MapPost("/signin", (string id, string password) => config.GetSection("Users").GetChildren().Any(u => u["Id"] == id && u["Password"] == password)
+    ? Results.SignIn(new ClaimsPrincipal(new ClaimsIdentity([new Claim(ClaimTypes.NameIdentifier, id)], "Cookies")))
+    : Results.Unauthorized());
 app.UseStaticFiles(new StaticFileOptions { FileProvider = new PhysicalFileProvider(uploads), RequestPath = "/uploads" });
 app.MapDefaultControllerRoute();
 app.Run();

@@ -3,34 +3,29 @@ using Xunit;
 
 public class ModuleTests(WebApplicationFactory<Program> factory) : IClassFixture<WebApplicationFactory<Program>>
 {
-    private readonly HttpClient _client = factory.CreateClient();
-
-    private Task<HttpResponseMessage> Post(string url, HttpContent content, string userId)
+    private async Task<HttpClient> SignIn(string userId, string password)
     {
-        var request = new HttpRequestMessage(HttpMethod.Post, url) { Content = content };
-        if (userId != null)
-        {
-            request.Headers.Add("Cookie", "UserId=" + userId);
-        }
-        return _client.SendAsync(request);
+        var client = factory.CreateClient();
+        await client.PostAsync($"/signin?id={userId}&password={password}", null);
+        return client;
     }
 
-    private async Task<string> Render(string module, string model, string userId = null)
+    private async Task<string> Render(HttpClient client, string module, string model)
     {
         var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["model"] = model });
-        return await (await Post("/modules/" + module, form, userId)).Content.ReadAsStringAsync();
+        return await (await client.PostAsync("/modules/" + module, form)).Content.ReadAsStringAsync();
     }
 
-    private Task<HttpResponseMessage> Upload(string fileName, string userId)
+    private Task<HttpResponseMessage> Upload(HttpClient client, string fileName)
     {
         var form = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 1 }), "AvatarFile", fileName } };
-        return Post("/UpdateImageAvatar/UpdateImageAvatarAccount", form, userId);
+        return client.PostAsync("/UpdateImageAvatar/UpdateImageAvatarAccount", form);
     }
 
     [Fact]
     public async Task MenuShowsEachListMenuItemAsALink()
     {
-        var html = await Render("UserAccountNavigation",
+        var html = await Render(factory.CreateClient(), "UserAccountNavigation",
             """{"ModuleConfig":{"ListMenu":[{"Key":"Profile","Value":"/me"},{"Key":"Logout","Value":"/out"}]}}""");
 
         Assert.Contains("""<a href="/me">Profile</a>""", html);
@@ -41,22 +36,25 @@ public class ModuleTests(WebApplicationFactory<Program> factory) : IClassFixture
     public async Task NewsNavigationShowsTheSignedInUserOnly()
     {
         var model = """{"ModuleConfig":{"MyFavoriteSaveUrl":"/saved"}}""";
-        var html = await Render("AccountNavigationNews", model, "11111111-1111-1111-1111-111111111111");
+        var an = "11111111-1111-1111-1111-111111111111";
+        var html = await Render(await SignIn(an, "an-2026"), "AccountNavigationNews", model);
 
         Assert.Contains("Nguyen Van An", html);
         Assert.Contains("""href="/saved">""", html);
         Assert.Contains("""href="/ca-nhan/tin-doc-gan-day.htm">""", html);
-        Assert.Equal("", (await Render("AccountNavigationNews", model)).Trim());
+        var stranger = factory.CreateClient();
+        stranger.DefaultRequestHeaders.Add("Cookie", "UserId=" + an);
+        Assert.Equal("", (await Render(stranger, "AccountNavigationNews", model)).Trim());
     }
 
     [Fact]
     public async Task ImageUploadBecomesTheAvatarAndOtherFilesAreRefused()
     {
-        var binh = "22222222-2222-2222-2222-222222222222";
-        var avatarUrl = await (await Upload("me.png", binh)).Content.ReadAsStringAsync();
+        var binh = await SignIn("22222222-2222-2222-2222-222222222222", "binh-2026");
+        var avatarUrl = await (await Upload(binh, "me.png")).Content.ReadAsStringAsync();
 
         Assert.StartsWith("/uploads/", avatarUrl);
-        Assert.False((await Upload("notes.txt", binh)).IsSuccessStatusCode);
-        Assert.Contains($"src=\"{avatarUrl}\"", await Render("AccountNavigationNews", "{}", binh));
+        Assert.False((await Upload(binh, "notes.txt")).IsSuccessStatusCode);
+        Assert.Contains($"src=\"{avatarUrl}\"", await Render(binh, "AccountNavigationNews", "{}"));
     }
 }
