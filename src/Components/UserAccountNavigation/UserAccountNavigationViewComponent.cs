@@ -20,10 +20,10 @@ namespace GALREVAN.PortalModules.UserAccountNavigation.Components
         {
             var viewModel = await Process(moduleViewModel);
 
-            var ListMenu = GetMetaFieldSelectionValues(viewModel.ModuleConfig, "ListMenu");
+            var listMenu = GetMetaFieldSelectionValues(viewModel.ModuleConfig, "ListMenu");
 
             var accountNavigationViewModel = AutoMapperUtils.AutoMap<ModuleViewModel, MenuNavigationModel>(viewModel);
-            accountNavigationViewModel.ListMenu = ListMenu;
+            accountNavigationViewModel.ListMenu = listMenu;
             var viewPath = GetViewPath(viewModel, "UserAccountNavigation",
                 "UserAccountNavigation.cshtml");
 
