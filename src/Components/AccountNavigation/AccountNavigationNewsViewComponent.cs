@@ -25,8 +25,7 @@ namespace GALREVAN.PortalModules.UserAccountNavigation.Components
         {
             var viewModel = await Process(moduleViewModel);
 
-            var setting = await GetPortalSetting(GetApplicationId());
-            var portalSetting = setting as WebPortalSetting;
+            var portalSetting = await GetPortalSetting(GetApplicationId()) as WebPortalSetting;
            
             var userId = GetUserId();
             var applicationId = GetApplicationId();
