@@ -70,7 +70,7 @@ namespace GALREVAN.PortalModules.UserAccountNavigation.Controllers
                     throw new ArgumentException("UploadFileMustBeImage");
                 }
             }
-            IdmUser u = await _userService.UpdateAsync(applicationId, userInfo.Id, new UserUpdateRequestModel
+            IdmUser updatedUser = await _userService.UpdateAsync(applicationId, userInfo.Id, new UserUpdateRequestModel
             {
                 Id = userInfo.Id,
                 AvatarUrl = avatarUrl,
@@ -78,7 +78,7 @@ namespace GALREVAN.PortalModules.UserAccountNavigation.Controllers
                 IsActive = true
             }, actor);
 
-            return u.AvatarUrl;
+            return updatedUser.AvatarUrl;
         }
     }
 }
